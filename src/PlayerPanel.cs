@@ -19,6 +19,7 @@ public class PlayerPanel : NavigablePanel {
     if (null != settings) {
       Obtenia.Log("Found settings panel in PlayerPanel");
       settings.saveSettings += saveSettings;
+      settings.openSettings += openSettings;
     }
 
     choosePlayer = (ChoosePlayer)FindObjectOfType(typeof(ChoosePlayer));

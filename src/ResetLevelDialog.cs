@@ -42,7 +42,7 @@ public class ResetLevelDialog : NavigablePanel {
     navigableObject.resetActiveNavigableObject();
     HUD.SetHUDVisible(true);
     // canoe is set by ShowResetLevelDialog, which must run first.
-    canoe.StartOver(useSaveGame: false);
+    canoe.StartOver(showDifficultyDialog: false);
   }
 
   public void ShowDifficultySettings() {

@@ -1,0 +1,7 @@
+/// <summary>
+/// Asks before a saved game is replaced; its buttons call StartGameDialog.AreYouSureNewGame with
+/// "NewGame" or "GoBackToSlots".
+/// </summary>
+public class NewGameAreYouSureDialog : SimpleDialog
+{
+}
