@@ -130,7 +130,7 @@ public static class Scenes
         chooseGameSlotDialog.gameSlot3 = slots[2];
         for (int i = 0; i < 5; i++)
         {
-            int level = i + 2;  // build index of "Canoe Dodge Level i"
+            int level = i + 1;  // build index of "Canoe Dodge Level i"
             chooseGameSlotDialog.levelOverrides[i] = MakeButton("Play Level " + i, chooser.transform, () => startGameDialog.ChangeLevelOverride(level)).gameObject;
         }
         MakeButton("Settings", chooser.transform, startGameDialog.ShowSettings);

@@ -19,6 +19,12 @@ namespace UnityEngine
 
         public static implicit operator bool(Object o) { return o is not null && !o.destroyed; }
 
+        /// <summary>As in the engine, a destroyed object compares equal to null.</summary>
+        public static bool operator ==(Object a, Object b) { return a ? ReferenceEquals(a, b) : !b; }
+        public static bool operator !=(Object a, Object b) { return !(a == b); }
+        public override bool Equals(object other) { return ReferenceEquals(this, other); }
+        public override int GetHashCode() { return base.GetHashCode(); }
+
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
         public static void Destroy(Object o) { if (o) EngineLoop.destroyQueue.Add(o); }

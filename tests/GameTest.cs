@@ -18,7 +18,7 @@ public abstract class GameTest : IDisposable
     protected GameTest()
     {
         EngineLoop.Clear();
-        SaveLoadGame.saveLoadGame = null;
+        CanoeDodgingController.Freeze = true;
         NavigableObject.activeNavigableObject = null;
         Difficulty.currentLevel = Difficulty.Level.easy;
         Difficulty.onChangeDifficultyLevel = null;
