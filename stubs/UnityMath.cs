@@ -150,7 +150,6 @@ namespace UnityEngine
         static System.Random random = new System.Random();
         /// <summary>From min up to but not including max.</summary>
         public static int Range(int min, int max) { return max <= min ? min : random.Next(min, max); }
-        public static float Range(float min, float max) { return min + (float)random.NextDouble() * (max - min); }
     }
 
     public struct Color

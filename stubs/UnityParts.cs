@@ -22,10 +22,9 @@ namespace UnityEngine
         public AudioClip clip;
         public bool mute;
         public bool isPlaying { get; private set; }
-        public AudioClip lastOneShot { get; private set; }
         public void Play() { isPlaying = true; }
         public void Stop() { isPlaying = false; }
-        public void PlayOneShot(AudioClip clip) { lastOneShot = clip; }
+        public void PlayOneShot(AudioClip clip) { }
     }
 
     public static class AudioListener
@@ -35,8 +34,7 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        public string lastTrigger { get; private set; }
-        public void SetTrigger(string name) { lastTrigger = name; }
+        public void SetTrigger(string name) { }
     }
 
     public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
@@ -53,7 +51,6 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         public bool isPlaying { get; private set; } = true;
-        public void Play() { isPlaying = true; }
         public void Stop(bool withChildren = true) { isPlaying = false; }
     }
 
