@@ -191,7 +191,7 @@ namespace UnityEngine
             {
                 if (value == isEnabled) return;
                 isEnabled = value;
-                if (!value && onEnableCalled) { onEnableCalled = false; EngineLoop.Send(this, "OnDisable"); }
+                if (!value) EngineLoop.Disable(this);
                 else if (value && !EngineLoop.building && gameObject.activeInHierarchy) EngineLoop.Wake(this);
             }
         }
@@ -397,9 +397,13 @@ namespace UnityEngine
 
         internal static void Deactivate(GameObject go)
         {
-            foreach (var b in go.components.OfType<Behaviour>().ToList())
-                if (b.onEnableCalled) { b.onEnableCalled = false; Send(b, "OnDisable"); }
+            foreach (var b in go.components.OfType<Behaviour>().ToList()) Disable(b);
             foreach (Transform child in go.transform) Deactivate(child.gameObject);
+        }
+
+        internal static void Disable(Behaviour b)
+        {
+            if (b.onEnableCalled) { b.onEnableCalled = false; Send(b, "OnDisable"); }
         }
 
         static void DestroyNow(Object o)
@@ -415,8 +419,11 @@ namespace UnityEngine
             }
             else if (o is Component c)
             {
-                if (c is Behaviour b && b.onEnableCalled) { b.onEnableCalled = false; Send(b, "OnDisable"); }
-                if (c is Behaviour awake && awake.awoken) Send(awake, "OnDestroy");
+                if (c is Behaviour b)
+                {
+                    Disable(b);
+                    if (b.awoken) Send(b, "OnDestroy");
+                }
                 if (!(c is Transform)) c.gameObject.components.Remove(c);
             }
             o.destroyed = true;
