@@ -1,3 +1,4 @@
+using System.IO;
 using SaveLoad7gen;
 using UnityEngine;
 using Xunit;
@@ -40,6 +41,21 @@ public class StartFlowTests : GameTest
         Assert.Contains("[New Game Are You Sure Dialog]", Screen);
         Play("click Back", "click Slot 1", "click Continue");
         Assert.Equal("Canoe Dodge Level 2", SceneName);
+    }
+
+    [Fact]
+    public void AVersionOneFileWithoutDifficultyLoadsAndContinuesOnEasy()
+    {
+        Directory.CreateDirectory(Path.Combine(saveFolder, "data"));
+        File.WriteAllText(Path.Combine(saveFolder, "data", "canoe_dodge.data"),
+            "{\"version\":\"1.0\",\"slot1\":{\"slotOccupied\":true,\"score\":40,\"level\":\"Canoe Dodge Level 3\",\"health\":3,\"player\":\"player2\"}}");
+        Program.Start();
+
+        Play("wait 5");
+        Assert.Contains("Slot 1 | Level | 4 | Score | 40", Screen);
+        Play("click Slot 1", "click Continue");
+        Assert.Equal("Canoe Dodge Level 3", SceneName);
+        Assert.Equal("easy", SaveLoadGame.saveLoadGame.activeGameData.difficulty);
     }
 
     [Fact]

@@ -1,5 +1,5 @@
 using System.IO;
-using System.Runtime.Serialization.Json;
+using System.Text.Json;
 using UnityEngine;
 
 namespace SaveLoad7gen
@@ -9,8 +9,12 @@ namespace SaveLoad7gen
     /// </summary>
     public static class FileIO_velleTo<T>
     {
+        // Fields, as the engine's serializer writes them.
+        private static readonly JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true };
+
         /// <summary>
-        /// Gives default(T) when there is no file yet.
+        /// Gives default(T) when there is no file yet. Members that the file lacks, such as a
+        /// version 1.0 file's difficulty, keep their defaults.
         /// </summary>
         public static T Load(string folder, string fileName)
         {
@@ -21,7 +25,7 @@ namespace SaveLoad7gen
             }
             using (FileStream stream = File.OpenRead(path))
             {
-                return (T)new DataContractJsonSerializer(typeof(T)).ReadObject(stream);
+                return JsonSerializer.Deserialize<T>(stream, options);
             }
         }
 
@@ -31,7 +35,7 @@ namespace SaveLoad7gen
             Directory.CreateDirectory(directory);
             using (FileStream stream = File.Create(Path.Combine(directory, fileName)))
             {
-                new DataContractJsonSerializer(typeof(T)).WriteObject(stream, data);
+                JsonSerializer.Serialize(stream, data, options);
             }
         }
     }
