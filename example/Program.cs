@@ -6,6 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.InputSystem;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -73,19 +74,33 @@ public static class Program
         EngineLoop.Run(0.1f);
     }
 
+    /// <summary>The marks before a control's first shown text: selected, and a checkbox's state.</summary>
+    static string Marks(Text text, Text[] texts)
+    {
+        var control = text.GetComponentInParent<Selectable>();
+        if (!control || texts.First(t => t.GetComponentInParent<Selectable>() == control) != text) return "";
+        var selected = EventSystem.current ? EventSystem.current.currentSelectedGameObject : null;
+        return (control.gameObject == selected ? "> " : "") + (control is Toggle toggle ? (toggle.isOn ? "[x] " : "[ ] ") : "");
+    }
+
     static InputAction.CallbackContext Performed(object value)
     {
         return new InputAction.CallbackContext(value, InputActionPhase.Performed);
     }
 
-    /// <summary>What the screen would show: the scene, each shown Canvas with its visible texts, and the canoe.</summary>
+    /// <summary>
+    /// What the screen would show: the scene, each shown Canvas with its visible texts, the HUD's
+    /// health icons, and the canoe. "> " marks the selected control, "[x] " and "[ ] " a checkbox.
+    /// </summary>
     public static string Screen()
     {
         var screen = new StringBuilder("== " + SceneManager.GetActiveScene().name + " ==\n");
         foreach (var canvas in Object.FindObjectsOfType<Canvas>().Where(c => c.enabled))
         {
-            var texts = Object.FindObjectsOfType<Text>().Where(t => t.enabled && t.text != "" && t.GetComponentInParent<Canvas>() == canvas);
-            screen.AppendLine("[" + canvas.name + "] " + string.Join(" | ", texts.Select(t => t.text.Replace("\n", " "))));
+            var texts = Object.FindObjectsOfType<Text>().Where(t => t.enabled && t.text != "" && t.GetComponentInParent<Canvas>() == canvas).ToArray();
+            screen.AppendLine("[" + canvas.name + "] " + string.Join(" | ", texts.Select(t => Marks(t, texts) + t.text.Replace("\n", " "))));
+            if (canvas.GetComponent<HUD>() && CanoeHealthManager.Manager is CanoeHealthManager health)
+                screen.AppendLine("health " + Object.FindObjectsOfType<Image>().Count(i => i.enabled && i.transform.parent == health.transform));
         }
         var controller = CanoeDodgingController.Controller;
         if (controller && controller.transform.Find("Canoe with Oarsman") is Transform canoe)

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.Events;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using CartoonFX;
 using JalbeLix;
@@ -176,7 +177,7 @@ public static class Scenes
             MakeButton("Close", settings.transform, settingsDialog.Close) };
         startGameDialog.settingsDialog = settingsDialog;
 
-        Make<DistributeUIEvents>("Event System");
+        Make<DistributeUIEvents>("Event System").gameObject.AddComponent<EventSystem>();
     }
 
     static Selectable[] DifficultyToggles(Transform parent)
@@ -273,7 +274,6 @@ public static class Scenes
         rig.endOfGameMusic = new AudioClip();
         rig.powerUpAudioClip = new AudioClip();
 
-        Make<Game1Startup>("Game Startup");
         if (level < 4) Make<GoToNextLevel>("NextLevel");
 
         // The HUD
@@ -343,10 +343,11 @@ public static class Scenes
         endOfLevelDialog.nextLevelBtn = MakeButton("Next Level", endDialog.transform, endOfLevelDialog.NextLevel);
 
         BuildSettings();
-        Make<DistributeUIEvents>("Event System");
+        Make<DistributeUIEvents>("Event System").gameObject.AddComponent<EventSystem>();
 
         // On the river
         Obstacle("Rock", "a rock", OnRiver(river, 0.3f, 0));
+        Obstacle("Log", "a log", OnRiver(river, 0.45f, -3));
         var alligator = Obstacle("Alligator", "an alligator", OnRiver(river, 0.6f, -3));
         var alligatorScript = alligator.AddComponent<Alligator>();
         (alligatorScript.easySpeed, alligatorScript.mediumSpeed, alligatorScript.hardSpeed) = (1, 2, 4);
@@ -373,6 +374,9 @@ public static class Scenes
         var counter = Make<MeshRenderer>("Distance Counter", null, new Vector3(8, 2, 70));
         counter.gameObject.AddComponent<CounterExample>().maxValue = 100;
         Make<MeshRenderer>("Water", null, new Vector3(0, -1, 40)).gameObject.AddComponent<SetRenderQueue>();
+
+        // The startup last, so that the level's start reaches the objects that listen for the difficulty.
+        Make<Game1Startup>("Game Startup");
     }
 
     static void Fish(string name, string kind, Spline river, float percent)

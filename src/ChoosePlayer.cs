@@ -1,23 +1,34 @@
 using UnityEngine;
 using UnityEngine.UI;
+using _velleTo.Scripts;
 
 /// <summary>
-/// The two player buttons; a click sends the player to everyone listening on sendPlayerToMe.
+/// The two player buttons; a click sends the player to everyone listening on sendPlayerToMe. On
+/// its own Canvas it is a dialog chosen from with up, down and a navigate-click; on the settings'
+/// Player tab, with no Canvas, the settings drive the navigation.
 /// </summary>
-public class ChoosePlayer : MonoBehaviour
+public class ChoosePlayer : NavigablePanel
 {
     public delegate void SendPlayerToMe(string player);
     public SendPlayerToMe sendPlayerToMe;
 
-    public Button selectedButton;
     private Button player1;
     private Button player2;
     private Canvas dialogCanvas;
+    private NavigableObject navigableObject;
 
     void Awake() {
         player1 = transform.Find("Player 1").GetComponent<Button>();
         player2 = transform.Find("Player 2").GetComponent<Button>();
         dialogCanvas = GetComponent<Canvas>();
+        navigableObject = GetComponent<NavigableObject>();
+        selectableItems.selectables = new Selectable[] { player1, player2 };
+    }
+
+    void Start() {
+        if (navigableObject) {
+            ModifyNavigateEvents(() => dialogCanvas.enabled);
+        }
     }
 
     // Event handler for the player buttons, with "player1" or "player2"
@@ -28,14 +39,16 @@ public class ChoosePlayer : MonoBehaviour
     }
 
     public void SelectPlayer(string player) {
-        selectedButton = ("player2" == player) ? player2 : player1;
+        SelectControl(("player2" == player) ? 1 : 0);
     }
 
     public void ShowDialog() {
         dialogCanvas.enabled = true;
+        navigableObject.setActiveNavigableObject();
     }
 
     public void CloseDialog() {
         dialogCanvas.enabled = false;
+        navigableObject.resetActiveNavigableObject();
     }
 }

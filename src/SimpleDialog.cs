@@ -3,7 +3,8 @@ using _velleTo.Scripts;
 
 /// <summary>
 /// A dialog on its own Canvas; Close, its OK or close button, hides it and runs the callback that
-/// Open was given, once.
+/// Open was given, once. Closing it hands navigation back to the NavigableObject that was active
+/// when it was shown.
 /// </summary>
 public class SimpleDialog : NavigablePanel
 {
@@ -12,6 +13,7 @@ public class SimpleDialog : NavigablePanel
     private Canvas dialogCanvas;
     private NavigableObject navigableObject;
     private DialogCallback dialogCallback;
+    private NavigableObject previousNavigableObject;
 
     void Awake() {
         dialogCanvas = GetComponent<Canvas>();
@@ -24,12 +26,18 @@ public class SimpleDialog : NavigablePanel
 
     public void ShowDialog() {
         dialogCanvas.enabled = true;
+        if (NavigableObject.activeNavigableObject != navigableObject) {
+            previousNavigableObject = NavigableObject.activeNavigableObject;
+        }
         navigableObject.setActiveNavigableObject();
     }
 
     public void CloseDialog() {
         dialogCanvas.enabled = false;
-        navigableObject.resetActiveNavigableObject();
+        if (NavigableObject.activeNavigableObject == navigableObject) {
+            NavigableObject.activeNavigableObject = previousNavigableObject;
+        }
+        previousNavigableObject = null;
     }
 
     public void Open(DialogCallback callback = null) {

@@ -1,6 +1,7 @@
 // Stand-in for the rest of the Unity engine that the game's scripts touch: UI (Canvas, Image, Text,
-// Button, Toggle), UnityEvent, ExecuteEvents, the Input System's callback context, Input axes,
-// audio, animation, particles, renderers and materials, assets, and the attributes on the scripts.
+// Button, Toggle), UnityEvent, ExecuteEvents, the EventSystem's selection, the Input System's
+// callback context, Input axes, audio, animation, particles, renderers and materials, assets, and
+// the attributes on the scripts.
 // Nothing is drawn or played: each part keeps the state that the scripts set and read.
 using System;
 using System.Collections.Generic;
@@ -142,6 +143,15 @@ namespace UnityEngine.EventSystems
             return handlers.Count > 0;
         }
     }
+
+    /// <summary>Keeps the selected object; the scene's EventSystem is current from when it is enabled.</summary>
+    public class EventSystem : MonoBehaviour
+    {
+        public static EventSystem current;
+        public GameObject currentSelectedGameObject { get; private set; }
+        public void SetSelectedGameObject(GameObject selected) { currentSelectedGameObject = selected; }
+        void OnEnable() { current = this; }
+    }
 }
 
 namespace UnityEngine.UI
@@ -151,7 +161,10 @@ namespace UnityEngine.UI
     public class RawImage : Graphic { public Texture texture; }
     public class Text : Graphic { public string text = ""; }
 
-    public class Selectable : Behaviour { }
+    public class Selectable : Behaviour
+    {
+        public void Select() { if (EventSystem.current) EventSystem.current.SetSelectedGameObject(gameObject); }
+    }
 
     public class Button : Selectable
     {

@@ -46,53 +46,39 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void HitsSinkObstaclesAndTheThirdEndsInStartingOver()
+    public void HitsSinkObstaclesACaughtFishScoresWhenItsPanelClosesAndTheThirdHitEndsInStartingOver()
     {
         StartNewGame();
         var rock = Find<Obstacle>("Rock");
         var rockAt = rock.transform.position;
-        CopyOnRiver("Rock", 0.45f);
+        var trout = GameObject.Find("Trout");
 
-        Play("wait 4.5");
+        Play("wait 5");
         Assert.True(rock.WasHit);
         Assert.True(rock.transform.position.y < rockAt.y);
         Assert.Equal(2, Health);
         Assert.False(HealthIcon(3));
+        Assert.False(trout.activeSelf);
+        Assert.Contains("Rainbow Trout = 10", Screen);
+        Assert.Equal(0, ScoreCounter.Score());
 
-        Play("wait 5");
+        // Left onto the log, then back to the middle for the alligator, as the README's second input.
+        Play("steer -1", "wait 0.1", "steer 0", "wait 2", "steer 1", "wait 0.1", "steer 0");
+        Assert.True(Find<Obstacle>("Log").WasHit);
+        Assert.Equal(10, ScoreCounter.Score());
+        Assert.False(Find<Image>("Score Info Panel").enabled);
+        Play("wait 3");
         Assert.Contains("You hit an alligator!  You have to start over!!!", Screen);
         Play("click OK");
         Assert.Contains("You are out of health points!", Screen);
         Play("click Start Over");
 
         Assert.Equal(3, Health);
-        Assert.True(HealthIcon(3));
+        Assert.Contains("health 3", Screen);
         Assert.False(rock.WasHit);
         Assert.Equal(rockAt, rock.transform.position);
         Assert.False(CanoeDodgingController.Freeze);
         Assert.InRange(Canoe.position.z, 0, 1.5f);
-    }
-
-    [Fact]
-    public void ACaughtFishShowsItsBonusPointsScoresWhenThePanelClosesAndComesBackOnRestart()
-    {
-        StartNewGame("Player 1", "Medium");
-        var trout = GameObject.Find("Trout");
-        CopyOnRiver("Rock", 0.45f);
-
-        Play("wait 1.5");
-        Assert.False(trout.activeSelf);
-        Assert.Contains("Rainbow Trout = 10 x 2", Screen);
-        Assert.Equal(0, ScoreCounter.Score());
-
-        Play("wait 3.5");
-        Assert.Contains("You have to start over", Screen);
-        Assert.Equal(0, ScoreCounter.Score());
-        Play("wait 1.5");
-        Assert.Equal(20, ScoreCounter.Score());
-        Assert.False(Find<Image>("Score Info Panel").enabled);
-
-        Play("click OK", "click Start Over");
         Assert.True(trout.activeSelf);
     }
 

@@ -56,16 +56,18 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void ADifficultyToggleInTheSettingsSetsSpeedsAndBonus()
+    public void TheSavedDifficultyAndADifficultyToggleInTheSettingsSetSpeedsAndBonus()
     {
-        StartNewGame();
-        Play("click Settings", "click Difficulty Tab", "click Hard", "click Close");
-
-        Assert.Equal(20, CanoeDodgingController.canoeSpeed);
+        StartNewGame("Player 1", "Hard");
         Assert.Equal(4, Find<FollowPath>("Alligator").speed);
         Assert.Equal(2, Find<FollowPath>("Buoy").speed);
+
+        Play("click Settings", "click Difficulty Tab", "click Medium", "click Close");
+        Assert.Equal(10, CanoeDodgingController.canoeSpeed);
+        Assert.Equal(2, Find<FollowPath>("Alligator").speed);
+        Assert.Equal(1, Find<FollowPath>("Buoy").speed);
         Scenes.fishCaptureEvent.Raise(Find<Fish>("Trout"));
-        Assert.Contains("Rainbow Trout = 10 x 3", Screen);
+        Assert.Contains("Rainbow Trout = 10 x 2", Screen);
     }
 
     [Fact]

@@ -33,6 +33,24 @@ public class NavigationTests : GameTest
     }
 
     [Fact]
+    public void TheKeyboardAloneStartsANewGameAfterTheSettingsAndShowsWhatIsSelected()
+    {
+        Program.Start();
+        Play("wait 5", "click Settings", "click Close", "nav 0 -1");
+        Assert.Contains("> Slot 2: New Game", Screen);
+
+        Play("navclick", "nav 0 -1", "wait 0.1", "navclick");
+        Assert.Contains("[Difficulty Dialog]", Screen);
+        Play("nav 0 -1", "wait 0.1", "navclick");
+        Assert.Contains("> [x] Medium", Screen);
+        Play("nav 0 -1", "wait 0.1", "nav 0 -1", "wait 0.1", "navclick");
+
+        Assert.Equal("Canoe Dodge Level 0", SceneName);
+        Assert.True(SaveLoadGame.saveLoadGame.GetSlotData(2).slotOccupied);
+        Assert.Equal(("player2", "medium"), (SaveLoadGame.saveLoadGame.activeGameData.player, SaveLoadGame.saveLoadGame.activeGameData.difficulty));
+    }
+
+    [Fact]
     public void MessagesAndDialogsCallBackOnce()
     {
         StartNewGame();

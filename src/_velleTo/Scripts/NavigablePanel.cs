@@ -23,9 +23,10 @@ namespace _velleTo.Scripts
         }
 
         /// <summary>
-        /// The selection stays on the first or last control rather than going past it.
+        /// The selection stays on the first or last control rather than going past it, and is the
+        /// engine's selection too.
         /// </summary>
-        void SelectControl(int index)
+        protected void SelectControl(int index)
         {
             Selectable[] selectables = selectableItems.selectables;
             if (selectables == null || selectables.Length == 0)
@@ -34,6 +35,7 @@ namespace _velleTo.Scripts
             }
             selectableItems.selectedIndex = Mathf.Max(0, Mathf.Min(index, selectables.Length - 1));
             selectableItems.selectedControl = selectables[selectableItems.selectedIndex];
+            selectableItems.selectedControl.Select();
         }
 
         /// <summary>
