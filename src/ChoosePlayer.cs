@@ -12,17 +12,15 @@ public class ChoosePlayer : NavigablePanel
     public delegate void SendPlayerToMe(string player);
     public SendPlayerToMe sendPlayerToMe;
 
-    private Button player1;
-    private Button player2;
     private Canvas dialogCanvas;
     private NavigableObject navigableObject;
 
     void Awake() {
-        player1 = transform.Find("Player 1").GetComponent<Button>();
-        player2 = transform.Find("Player 2").GetComponent<Button>();
         dialogCanvas = GetComponent<Canvas>();
         navigableObject = GetComponent<NavigableObject>();
-        selectableItems.selectables = new Selectable[] { player1, player2 };
+        selectableItems.selectables = new Selectable[] {
+            transform.Find("Player 1").GetComponent<Button>(),
+            transform.Find("Player 2").GetComponent<Button>() };
     }
 
     void Start() {
