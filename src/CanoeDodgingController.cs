@@ -120,7 +120,9 @@ public class CanoeDodgingController : MonoBehaviour
 
         backgroundMusic = GetComponent<AudioSource>();
         // Falls back to the background music source if the sound effects child has no AudioSource.
-        soundEffects = transform.Find("Sound Effects").GetComponent<AudioSource>() ?? backgroundMusic;
+        soundEffects = transform.Find("Sound Effects").GetComponent<AudioSource>();
+        if (soundEffects == null)
+            soundEffects = backgroundMusic;
 
         // Dreamteck splines are used whenever a SplineComputer is assigned; otherwise the older
         // Spline component is used.
@@ -260,8 +262,8 @@ public class CanoeDodgingController : MonoBehaviour
         MoveCanoeToPoint(forwardSplineParam);
 
         // Step the canoe back toward the centre by bounce until no guard point is below the
-        // terrain. This loops forever if bouncing can never clear it.
-        while (TerrainCollision())
+        // terrain, or until it is at the centre.
+        while (TerrainCollision() && currentOffsetFromMiddle != 0)
         {
             BounceBounce();
             MoveCanoeToPoint(forwardSplineParam);
@@ -282,7 +284,7 @@ public class CanoeDodgingController : MonoBehaviour
         if (forwardSplineParam >= 0.99f)
             EndOfLevel();
 
-        canoeCamera.transform.position = Vector3.Slerp(cameraLowPosition.transform.position, cameraHighPosition.transform.position, currentCameraParam);
+        canoeCamera.transform.position = Vector3.Lerp(cameraLowPosition.transform.position, cameraHighPosition.transform.position, currentCameraParam);
         canoeCamera.transform.rotation = Quaternion.Lerp(cameraLowPosition.transform.rotation, cameraHighPosition.transform.rotation, currentCameraParam);
     }
 
@@ -329,7 +331,9 @@ public class CanoeDodgingController : MonoBehaviour
     void BounceBounce()
     {
         if (currentOffsetFromMiddle > 0)
-            currentOffsetFromMiddle -= bounce;
+            currentOffsetFromMiddle = Mathf.Max(currentOffsetFromMiddle - bounce, 0);
+        else if (currentOffsetFromMiddle < 0)
+            currentOffsetFromMiddle = Mathf.Min(currentOffsetFromMiddle + bounce, 0);
         else
             currentOffsetFromMiddle += bounce;
     }

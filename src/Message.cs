@@ -28,8 +28,8 @@ public class Message : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
-    // A hidden box skips the timeout countdown, so a timer set before hiding waits until the box
-    // is shown again.
+    // A hidden box skips the timeout countdown; hiding the box clears its timer, so a message shown
+    // later keeps no time left over from an earlier one.
     if (!messageCanvas.enabled) {
       return;
     }
@@ -45,6 +45,7 @@ public class Message : MonoBehaviour {
 	}
 
   void DoHideMessage() {
+    timeoutSet = false;
     messageCanvas.enabled = false;
     messageText.text = "";
     navigableObject.resetActiveNavigableObject();

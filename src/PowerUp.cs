@@ -81,7 +81,7 @@ public class PowerUp : MonoBehaviour {
     }
     if (null != powerUp)
     {
-      powerUp.SetActive(true);
+      powerUp.SetActive(false);
     }
     if (null != haltObjects) {
       haltObjects.Halt();

@@ -160,7 +160,7 @@ public class SettingsPanel : MonoBehaviour
 
     public void OnNavigate(InputAction.CallbackContext context) {
 
-        if ( !settings.enabled ) { return; }
+        if ( !settings.enabled || context.phase != InputActionPhase.Performed ) { return; }
     
         Vector2 v = context.ReadValue<Vector2>();
         Debug.LogFormat("SettingsPanel.OnNavigate, vector = {0}, phase = {1}", v.ToString(), context.phase.ToString());
@@ -185,7 +185,7 @@ public class SettingsPanel : MonoBehaviour
     }
 
     public void OnNavigateClick(InputAction.CallbackContext context) {
-       if ( !settings.enabled ) { return; }
+       if ( !settings.enabled || context.phase != InputActionPhase.Performed ) { return; }
        Debug.LogFormat("SettingsPanel.OnNavigateClick, phase = {0}", context.phase.ToString());
 
        // Only buttons and toggles respond; other control types are ignored.

@@ -109,6 +109,7 @@ public class StartGameDialog : MonoBehaviour
             newGameAreYouSureDialog.CloseDialog();
             switch ( choice ) {
                 case ChoiceAreYouSureNewGame.GoBackToSlots:
+                    choosePlayer.sendPlayerToMe -= SetPlayerSelectionForNewGame;
                     chooseGameSlotDialog.ShowDialog(saveLoadGame);
                     break;
                 case ChoiceAreYouSureNewGame.NewGame:

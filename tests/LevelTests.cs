@@ -1,3 +1,4 @@
+using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.UI;
 using JalbeLix;
@@ -43,6 +44,11 @@ public class LevelTests : GameTest
         Assert.True(Canoe.localPosition.x > 4);
         foreach (Transform guardPoint in Canoe.Find("canoe/Guard Points"))
             Assert.True(guardPoint.position.y > Terrain.activeTerrain.SampleHeight(guardPoint.position));
+
+        // A stretch narrower than the canoe: the bank is under a guard point whichever way it goes.
+        Terrain.activeTerrain.height = p => 10;
+        Assert.True(Task.Run(() => Play("wait 0.1")).Wait(10000));
+        Assert.Equal(0, Canoe.localPosition.x);
     }
 
     [Fact]

@@ -1,6 +1,7 @@
 using JalbeLix;
 using SaveLoad7gen;
 using UnityEngine;
+using UnityEngine.InputSystem;
 using Xunit;
 
 public class MenuTests : GameTest
@@ -25,6 +26,12 @@ public class MenuTests : GameTest
         Assert.Contains("Hard", Screen);
         Play("wait 0.1", "nav -1 0");
         Assert.Contains("Player 1", Screen);
+        // One press of a directly bound input calls back for its started and performed phases.
+        var settings = Find<SettingsPanel>("Settings Panel");
+        foreach (var phase in new[] { InputActionPhase.Started, InputActionPhase.Performed })
+            settings.OnNavigate(new InputAction.CallbackContext(new Vector2(1, 0), phase));
+        Assert.Contains("Hard", Screen);
+        Play("wait 0.1", "nav -1 0");
 
         Play("click Player 1", "click Close");
         Assert.NotNull(Canoe.Find("canoe/Oarsman 1"));
@@ -37,7 +44,9 @@ public class MenuTests : GameTest
     public void MuteCheckboxesAndTheMuteButtonSetTheSound()
     {
         StartNewGame();
-        Play("click Settings", "click Checkbox Mute Background");
+        Play("click Settings");
+        foreach (var phase in new[] { InputActionPhase.Started, InputActionPhase.Performed })
+            Find<SettingsPanel>("Settings Panel").OnNavigateClick(new InputAction.CallbackContext(null, phase));
         Assert.Equal(1, PlayerPrefs.GetInt("muteBackgroundMusic7Gen"));
         Assert.True(Music.mute);
         Assert.Equal(1, AudioListener.volume);

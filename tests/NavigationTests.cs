@@ -66,6 +66,13 @@ public class NavigationTests : GameTest
         Play("wait 1");
         Assert.DoesNotContain("[Message]", Screen);
         Assert.Equal(2, calls);
+        Message.ShowMessageWithTimeout("Soon gone", 1);
+        Play("click OK");
+        Message.ShowMessage("Stays", () => calls++);
+        Play("wait 1");
+        Assert.Contains("[Message] Stays", Screen);
+        Play("click OK");
+        Assert.Equal(3, calls);
 
         var panel = new GameObject("Panel");
         panel.AddComponent<Canvas>().enabled = false;
@@ -77,7 +84,7 @@ public class NavigationTests : GameTest
         showPanel.Dismiss();
         showPanel.Dismiss();
         Assert.False(panel.GetComponent<Canvas>().enabled);
-        Assert.Equal(3, calls);
+        Assert.Equal(4, calls);
 
         var dialog = new GameObject("Dialog");
         dialog.AddComponent<Canvas>();

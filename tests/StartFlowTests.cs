@@ -39,7 +39,9 @@ public class StartFlowTests : GameTest
         Assert.Contains("[Choose Game Slot]", Screen);
         Play("click Slot 1", "click New Game");
         Assert.Contains("[New Game Are You Sure Dialog]", Screen);
-        Play("click Back", "click Slot 1", "click Continue");
+        Play("click Back");
+        Assert.Null(Find<ChoosePlayer>("Choose Player Dialog").sendPlayerToMe);
+        Play("click Slot 1", "click Continue");
         Assert.Equal("Canoe Dodge Level 2", SceneName);
     }
 
