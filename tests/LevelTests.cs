@@ -25,7 +25,7 @@ public class LevelTests : GameTest
     [Theory]
     [InlineData(0, "Easy", 5, 10)]
     [InlineData(1, "Medium", 10, 20)]
-    public void TheCanoeGoesDownTheRiverAndSteersUpToTheBank(int level, string difficulty, float speed, float sensitivity)
+    public async Task TheCanoeGoesDownTheRiverAndSteersUpToTheBank(int level, string difficulty, float speed, float sensitivity)
     {
         StartGameDialog.forceLevel = level + 1;
         StartNewGame("Player 1", difficulty);
@@ -47,7 +47,8 @@ public class LevelTests : GameTest
 
         // A stretch narrower than the canoe: the bank is under a guard point whichever way it goes.
         Terrain.activeTerrain.height = p => 10;
-        Assert.True(Task.Run(() => Play("wait 0.1")).Wait(10000));
+        var frames = Task.Run(() => Play("wait 0.1"));
+        Assert.Same(frames, await Task.WhenAny(frames, Task.Delay(10000)));
         Assert.Equal(0, Canoe.localPosition.x);
     }
 
