@@ -102,7 +102,7 @@ public class CounterExample : MonoBehaviour
                     isPaused = true;
                     pauseStartTime = Time.timeSinceLevelLoad;
                 }
-                else if (Time.timeSinceLevelLoad - pauseStartTime >= 1)
+                else if (Time.timeSinceLevelLoad - pauseStartTime >= pauseDuration)
                 {
                     InitNextRound();
                 }
