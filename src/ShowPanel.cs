@@ -22,7 +22,6 @@ public class ShowPanel : NavigablePanel
     // Update is called once per frame
     void Update()
     {
-        bool flag = messageCanvas.enabled;
     }
 
     public void Show(MessageCallback callback=null) {
