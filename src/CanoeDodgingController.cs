@@ -297,10 +297,6 @@ public class CanoeDodgingController : MonoBehaviour
         }
 
         Vector3 splinePoint = riverSpline.GetPositionOnSpline(splineParam);
-        Vector3 tangent = riverSpline.GetTangentToSpline(splineParam);
-        // horizTangent is computed here but never used below.
-        Vector3 horizTangent = new Vector3(tangent.z, 0, -tangent.x);
-        horizTangent.Normalize();
 
         Vector3 newPosition = splinePoint - verticalOffset * Vector3.up;
         transform.position = newPosition;

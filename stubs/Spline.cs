@@ -8,7 +8,6 @@ public class Spline : MonoBehaviour
     SplineCurve Curve { get { return curve ?? (curve = new SplineCurve(transform)); } }
 
     public Vector3 GetPositionOnSpline(float param) { return Curve.Position(param); }
-    public Vector3 GetTangentToSpline(float param) { return Curve.Tangent(param); }
     public Quaternion GetOrientationOnSpline(float param) { return Curve.Orientation(param); }
     public float ConvertNormalizedParameterToDistance(float param) { return Mathf.Clamp01(param) * Curve.Length; }
     public float ConvertDistanceToNormalizedParameter(float distance) { return Curve.PercentAt(distance); }
