@@ -1,10 +1,6 @@
-using System.Runtime.CompilerServices;
-using System.Runtime.Versioning;
 using Dreamteck.Splines;
 using TMPro;
 using UnityEngine;
-using UnityEngine.Events;
-using UnityEngine.EventSystems;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using UnityEngine.Serialization;
