@@ -19,7 +19,6 @@ public class SoundPanel : NavigablePanel
 
         // Navigation order is background music first, then mute all.
         selectableItems = new SelectableItemsHandler() { selectables = new Selectable[] {checkboxMuteBackground, checkboxMuteAll} };
-        selectableItems.selectables = new Selectable[] {checkboxMuteBackground, checkboxMuteAll};
 
         InitializeSoundPanel();
     }
